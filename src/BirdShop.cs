@@ -1,0 +1,186 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BirdShop : MonoBehaviour
+{
+	public BirdItem birdItemBase;
+
+	public List<BirdItem> birdItemList;
+
+	protected const float itemDistanceX = 130f;
+
+	protected const float itemDistanceY = -110f;
+
+	public bool shopOnlyFlag;
+
+	public BuyDiamondButton button;
+
+	public MessageWindow catOverWindow;
+
+	private void Start()
+	{
+		Init();
+	}
+
+	/// <summary>
+	/// The first call builds the list from master data; later calls only refresh counts and the
+	/// full state of the rows already built.
+	/// </summary>
+	private void Init()
+	{
+		List<Mst_Cat> mstCatAll = SaveData.instance.oRMAccessMst.GetMstCatAll();
+		List<Tbl_User_Item> catTypeList = SaveData.instance.oRMAccess.GetCatTypeList();
+		// Rows are built only when the list is empty, because a rebuild would add duplicates.
+		if (birdItemList.Count <= 0)
+		{
+			birdItemBase.gameObject.SetActive(true);
+			for (int i = 0; i < mstCatAll.Count; i++)
+			{
+				if (shopOnlyFlag)
+				{
+					// In shop-only mode, only entries with stage_no -8 are listed.
+					if (mstCatAll[i].stage_no != -8)
+					{
+						continue;
+					}
+					BirdItem birdItem = Object.Instantiate(birdItemBase);
+					birdItem.transform.parent = birdItemBase.transform.parent;
+					birdItem.transform.localScale = Vector3.one;
+					Vector3 localPosition = birdItemBase.transform.localPosition;
+					// Rows stack downward 110 units each from the template position. The third
+					// row, for example, sits 220 below it.
+					localPosition.y += -110f * (float)birdItemList.Count;
+					birdItem.transform.localPosition = localPosition;
+					birdItem.pricetype = mstCatAll[i].price_type;
+					birdItem.price = mstCatAll[i].price;
+					birdItem.catType = mstCatAll[i].id;
+					int count = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
+					birdItem.catNum = count;
+					birdItem.detail = LocalizationCustom.Get(mstCatAll[i].detail);
+					birdItem.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
+					birdItem.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
+					birdItem.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
+					birdItem.priceLabel.text = "x" + mstCatAll[i].price;
+					birdItem.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
+					birdItem.numLabel.text = count.ToString();
+					UISprite uISprite = birdItem.buyButton;
+					// A type is full once the owned count reaches the current capacity. The button
+					// frame, the plus marker and maxFlag all follow that test.
+					string spriteName = ((count < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+					birdItem.plusObj.SetActive(count >= SaveData.instance.data.catTypecapacityCurrent);
+					birdItem.maxFlag = count >= SaveData.instance.data.catTypecapacityCurrent;
+					uISprite.spriteName = spriteName;
+					birdItemList.Add(birdItem);
+					continue;
+				}
+				// Otherwise, entries other than -8 are listed only when the user already owns that
+				// type. The break stops one master entry from matching twice.
+				for (int j = 0; j < catTypeList.Count; j++)
+				{
+					if (mstCatAll[i].stage_no != -8 && mstCatAll[i].id == catTypeList[j].item_id)
+					{
+						BirdItem birdItem2 = Object.Instantiate(birdItemBase);
+						birdItem2.transform.parent = birdItemBase.transform.parent;
+						birdItem2.transform.localScale = Vector3.one;
+						Vector3 localPosition2 = birdItemBase.transform.localPosition;
+						localPosition2.y += -110f * (float)birdItemList.Count;
+						birdItem2.transform.localPosition = localPosition2;
+						birdItem2.pricetype = mstCatAll[i].price_type;
+						birdItem2.price = mstCatAll[i].price;
+						birdItem2.catType = mstCatAll[i].id;
+						int count2 = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
+						birdItem2.catNum = count2;
+						birdItem2.detail = LocalizationCustom.Get(mstCatAll[i].detail);
+						birdItem2.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
+						birdItem2.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
+						birdItem2.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
+						birdItem2.priceLabel.text = "x" + mstCatAll[i].price;
+						birdItem2.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
+						birdItem2.numLabel.text = count2.ToString();
+						UISprite uISprite2 = birdItem2.buyButton;
+						string spriteName2 = ((count2 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+						birdItem2.plusObj.SetActive(count2 >= SaveData.instance.data.catTypecapacityCurrent);
+						uISprite2.spriteName = spriteName2;
+						birdItem2.maxFlag = count2 >= SaveData.instance.data.catTypecapacityCurrent;
+						birdItemList.Add(birdItem2);
+						break;
+					}
+				}
+				// Entries with stage_no -13 are also offered once the stage in condition_patterns1
+				// (1-based) has been reached and earned 3 stars. If the user already owns that
+				// type, it can be listed a second time.
+				if (mstCatAll[i].stage_no != -13)
+				{
+					continue;
+				}
+				List<int> stageStars = WorldManager.GetStageStars();
+				int stageStarsCount = WorldManager.GetStageStarsCount();
+				// The bounds test comes first, so stages not yet counted are skipped without
+				// indexing past the star list.
+				if (mstCatAll[i].condition_patterns1 - 1 >= stageStarsCount || stageStars[mstCatAll[i].condition_patterns1 - 1] < 3)
+				{
+					continue;
+				}
+				BirdItem birdItem3 = Object.Instantiate(birdItemBase);
+				birdItem3.transform.parent = birdItemBase.transform.parent;
+				birdItem3.transform.localScale = Vector3.one;
+				Vector3 localPosition3 = birdItemBase.transform.localPosition;
+				localPosition3.y += -110f * (float)birdItemList.Count;
+				birdItem3.transform.localPosition = localPosition3;
+				birdItem3.pricetype = mstCatAll[i].price_type;
+				birdItem3.price = mstCatAll[i].price;
+				birdItem3.catType = mstCatAll[i].id;
+				int count3 = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
+				birdItem3.catNum = count3;
+				birdItem3.detail = LocalizationCustom.Get(mstCatAll[i].detail);
+				birdItem3.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
+				birdItem3.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
+				birdItem3.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
+				birdItem3.priceLabel.text = "x" + mstCatAll[i].price;
+				birdItem3.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
+				birdItem3.numLabel.text = count3.ToString();
+				UISprite uISprite3 = birdItem3.buyButton;
+				string spriteName3 = ((count3 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+				birdItem3.plusObj.SetActive(count3 >= SaveData.instance.data.catTypecapacityCurrent);
+				uISprite3.spriteName = spriteName3;
+				birdItem3.maxFlag = count3 >= SaveData.instance.data.catTypecapacityCurrent;
+				birdItemList.Add(birdItem3);
+			}
+			// The template stays hidden afterwards; it is only shown while it is being cloned.
+			birdItemBase.gameObject.SetActive(false);
+			return;
+		}
+		for (int k = 0; k < birdItemList.Count; k++)
+		{
+			int count4 = SaveData.instance.oRMAccess.GetCatTypeNum(birdItemList[k].catType).Count;
+			birdItemList[k].catNum = count4;
+			birdItemList[k].numLabel.text = count4.ToString();
+			UISprite buyButton = birdItemList[k].buyButton;
+			string spriteName4 = ((count4 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+			birdItemList[k].plusObj.SetActive(count4 >= SaveData.instance.data.catTypecapacityCurrent);
+			buyButton.spriteName = spriteName4;
+			birdItemList[k].maxFlag = count4 >= SaveData.instance.data.catTypecapacityCurrent;
+		}
+	}
+
+	public void OpenCatTypeMaxUp()
+	{
+		// Capacity stops at 12. Below that, the upgrade item is chosen by the current capacity:
+		// capacity 1 maps to item type 33, capacity 2 to 34, and so on.
+		if (12 > SaveData.instance.data.catTypecapacityCurrent)
+		{
+			button.itemType = (BuyDiamondButton.ItemType)(33 + SaveData.instance.data.catTypecapacityCurrent - 1);
+			button.OpenBuyWindow();
+		}
+		else
+		{
+			OpenCatOverWindow(LocalizationCustom.Get("708"));
+		}
+	}
+
+	public void OpenCatOverWindow(string text)
+	{
+		catOverWindow.text = text;
+		catOverWindow.Open();
+	}
+}

@@ -1,0 +1,14 @@
+using ObveZa.MonoBehaviour.WWW.Json;
+using UnityEngine;
+
+/// <summary>
+/// Holds only constants and an unused operation field.
+/// </summary>
+public class RewardFirstThrow : MonoBehaviour
+{
+	public const string URL_INSERT_CF_APP_INSTALL_DATA = "http://203.0.113.10:8080a/Reward/rest/user/insert_install_info";
+
+	public const string INSERT_CF_APP_INSTALL_KEY = "com.obveza.firstlogin";
+
+	private JsonOperation operation;
+}
