@@ -24,6 +24,16 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
+		public int childCount
+		{
+			get { return children.Count; }
+		}
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
+
 		public void SetParent(Transform value, bool worldPositionStays)
 		{
 			Vector3 world = position;
