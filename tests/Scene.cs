@@ -22,6 +22,7 @@ static class Scene
 		Global.country = "JP";
 		WorldManager.worldMode = WorldManager.Mode.GameStart;
 		WorldManager.SetStageNumber(1);
+		WorldManager.stageTotal = new[] { 400, 400, 100 };
 		StageData.EndlessEventFlag = StageData.OldMapEventFlag = false;
 		StageSelectManager.ReadyActive = false;
 		CageManager.ShopOpenFlag = CageManager.tutorialFlag = CatSelectWindow.CatSelectOpenFlag = false;
@@ -34,11 +35,14 @@ static class Scene
 		GameServer.received.Clear();
 		RouletteManager.roulette_list.Clear();
 		RouletteManager.RouletteTimer = 0;
+		typeof(RouletteManager).GetField("UnityAdsOK", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Heart.BuyHeartAnimeFlag = false;
+		AndroidBackButtonCustom.noBackKeyFlag = false;
 		MainManager main = Add<MainManager>(null, "MainManager");
 		main.gameObject.AddComponent<AudioSource>();
 		main.catAtlasList = Add<CatAtlasList>(null, "CatAtlasList");
-		main.catAtlasList.catAtlasList.Add(Add<UIAtlas>(null, "AtlasCat1"));
-		main.catAtlasList.catAtlasList.Add(Add<UIAtlas>(null, "AtlasCat2"));
+		main.catAtlasList.catAtlasList.Add(Add<UIAtlas>(null, "AtlasDog1"));
+		main.catAtlasList.catAtlasList.Add(Add<UIAtlas>(null, "AtlasDog2"));
 		main.catAtlasList.itemAtlas = Add<UIAtlas>(null, "AtlasItem");
 		main.catAtlasList.normalSprite = Add<UISprite>(null, "Normal");
 		main.catAtlasList.normalSprite.atlas = Add<UIAtlas>(null, "AtlasNormal");
