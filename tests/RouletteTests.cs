@@ -206,3 +206,177 @@ public class RouletteTests
 		Assert.False(Scene.Get<Prize>(list, "prize").gameObject.activeSelf);
 	}
 }
+
+public class BonusRouletteTests
+{
+	static RouletteManager Roulette(int bonusCount)
+	{
+		RouletteManager.RouletteBonusCount = bonusCount;
+		RouletteManager roulette = Scene.Add<RouletteManager>();
+		GameObject go = roulette.gameObject;
+		roulette.board = Scene.Child(go, "Board");
+		RouletteTarget target = roulette.targetBase = Scene.Add<RouletteTarget>(roulette.board);
+		target.itemObject = Scene.Child(target.gameObject, "Item");
+		target.itemSprite = Scene.Add<UISprite>(target.itemObject);
+		target.itemNum = Scene.Add<UILabel>(target.itemObject);
+		target.frameSprite = Scene.Add<UISprite>(target.gameObject);
+		target.frameSprite.depth = 10;
+		roulette.finger = Scene.Add<UISprite>(go, "Finger");
+		roulette.catIconSprite = Scene.Add<CatManager>(Scene.Child(go, "CatParent"));
+		roulette.catIconSprite.sprite = Scene.Add<UISprite>(roulette.catIconSprite.gameObject);
+		roulette.tweetButton = Scene.Add<NormalTweetButton>(go);
+		roulette.getItemWindow = Scene.Window("GetItem");
+		roulette.getItemWindowfirst = Scene.Window("GetItemFirst");
+		roulette.getItemSprite = Scene.Add<UISprite>(go);
+		roulette.getItemNumLabel = Scene.Add<UILabel>(go);
+		roulette.startButtonCollider = go.AddComponent<BoxCollider>();
+		roulette.baloon = Scene.Child(go, "Baloon");
+		roulette.baloonLabel = Scene.Add<UILabel>(roulette.baloon);
+		roulette.lastObj = Scene.Child(go, "Last");
+		roulette.lastObj.SetActive(false);
+		roulette.FirstRouletTimeobj = Scene.Child(go, "Timer");
+		roulette.activeFalseObject = Scene.Child(null, "Wheel");
+		roulette.fillterPanelObject = Scene.Child(null, "Filter");
+		roulette.rouletteButtonObject = Scene.Child(null, "Button");
+		roulette.rouletteButtonSprite = Scene.Add<UISprite>(roulette.rouletteButtonObject);
+		roulette.rouletteButtonLabel = Scene.Add<UILabel>(roulette.rouletteButtonObject);
+		roulette.loginWindow = Scene.Window("Login");
+		roulette.FirstRouletTimerWindow = Scene.Window("FirstTimer");
+		return roulette;
+	}
+
+	static string[] Wheel(RouletteManager roulette)
+	{
+		return roulette.targetList.Select(target => target.itemSprite.spriteName).ToArray();
+	}
+
+	[Fact]
+	public void SpinDrawsByWeightStopsAndGrantsTheSliceUnderThePointer()
+	{
+		Scene.Start();
+		MainManager.instance.catFlag = true;
+		RouletteManager roulette = Roulette(5);
+		Engine.Step();
+		Assert.Equal(new[] { "coin", "diamond", "block_16_1", "bowl_2" }, Wheel(roulette));
+		Assert.Equal(new[] { 0.25f, 0.5f, 0.75f, 1f }, roulette.targetList.Select(target => target.frameSprite.fillAmount));
+		Assert.Equal(new[] { 9, 8, 7, 6 }, roulette.targetList.Select(target => target.frameSprite.depth));
+		Assert.StartsWith("ボーナスルーレット", roulette.tweetButton.text);
+		Assert.Equal("cat_1_1", roulette.catIconSprite.sprite.spriteName);
+
+		roulette.SendMessage("TouchStart");
+		Assert.True(roulette.loginWindow.openFlag);
+		roulette.SendMessage("UnityAdsResult");
+		Assert.False(roulette.loginWindow.openFlag);
+		Assert.Equal(400f, roulette.board.transform.localPosition.y);
+		Engine.Run(2.3f);
+		Assert.False(roulette.rouletteOkFlag);
+		Engine.Run(0.2f);
+		Assert.True(roulette.rouletteOkFlag);
+		Assert.Equal(0f, roulette.board.transform.localPosition.y);
+
+		UnityEngine.Random.InitState(7);
+		float draw = (float)new System.Random(7).NextDouble() * 100f;
+		roulette.SendMessage("CatStart");
+		Assert.Equal(draw < 40 ? 0 : draw < 70 ? 1 : draw < 90 ? 2 : 3, roulette.prizeNo);
+		Assert.Equal(4, RouletteManager.RouletteBonusCount);
+		Assert.Equal(CatManager.MotionType.Run, roulette.catIconSprite.motionType);
+		Engine.Run(1f);
+		Assert.True(roulette.rouletteFlag);
+		Assert.True(roulette.targetList.All(target => target.itemObject.transform.eulerAngles.ToString() == Vector3.zero.ToString()));
+		Engine.Run(8f);
+		Assert.False(roulette.rouletteFlag);
+		Assert.Equal(CatManager.MotionType.Sleep, roulette.catIconSprite.motionType);
+		float share = 1f - roulette.board.transform.localEulerAngles.z / 360f;
+		Assert.Equal((int)(share * 4), roulette.targetNo);
+		RouletteManager.Category prize = roulette.categoryList[roulette.targetNo];
+		Assert.True(roulette.getItemWindow.openFlag);
+		Assert.Equal("x" + prize.itemNum, roulette.getItemNumLabel.text);
+		Assert.Single(GameServer.received);
+		Assert.Equal(prize.itemId, (int)GameServer.received[0]["itemId"]);
+		Assert.False(roulette.createFlag);
+	}
+
+	[Fact]
+	public void CurrencyPrizesGrantAtOnceAndFurnitureAfterTheWindow()
+	{
+		Scene.Start();
+		RouletteManager roulette = Roulette(5);
+		Engine.Step();
+		roulette.targetNo = 1;
+		roulette.SendMessage("EnterItem");
+		Assert.Equal(1, SaveData.instance.data.diamondPoint);
+		Assert.Equal(new[] { 3, 0, 1 }, new[] { "category", "numBefore", "numAfter" }.Select(key => (int)GameServer.received[0][key]));
+
+		roulette.targetNo = 3;
+		roulette.SendMessage("EnterItem");
+		Assert.Equal("bowl_2", roulette.getItemSprite.spriteName);
+		Assert.Single(GameServer.received);
+		roulette.SendMessage("EndAnime");
+		Engine.Run(0.6f);
+		Assert.False(roulette.activeFalseObject.activeSelf);
+		Assert.NotNull(SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Bowl, 2, 0));
+		Assert.Equal(2, GameServer.received.Count);
+	}
+
+	[Fact]
+	public void TicketAndTweetSpinsUseTheirWheels()
+	{
+		Scene.Start();
+		RouletteManager roulette = Roulette(3);
+		Engine.Step();
+		Assert.Equal("block_19_1", Wheel(roulette)[2]);
+		roulette.TicketRouletStart();
+		Assert.Equal(new[] { "coin", "diamond", "cat_4_1", "bed_3" }, Wheel(roulette));
+		Assert.True(AndroidBackButtonCustom.noBackKeyFlag);
+		roulette.SendMessage("CatStart");
+		Assert.Equal(3, RouletteManager.RouletteBonusCount);
+
+		roulette.getItemWindowfirst.Open();
+		roulette.SendMessage("TwitterSuccsess");
+		Assert.Equal("food_2", Wheel(roulette)[3]);
+		Assert.False(roulette.getItemWindowfirst.openFlag);
+		Assert.True(roulette.fillterPanelObject.activeSelf);
+	}
+
+	[Fact]
+	public void LastSpinWaitsForItsTimer()
+	{
+		Scene.Start();
+		RouletteManager roulette = Roulette(1);
+		RouletteManager.RouletteTimer = 3725;
+		Engine.Step();
+		Assert.True(roulette.lastObj.activeSelf);
+		Assert.Equal(new[] { "coin", "diamond", "move_plus", "cat_3_1" }, Wheel(roulette));
+		Assert.Equal(new[] { "roulette_icon_2", "1:02:05" }, new[] { roulette.rouletteButtonSprite.spriteName, roulette.rouletteButtonLabel.text });
+		Assert.Equal(Color.gray, roulette.rouletteButtonSprite.color);
+		Assert.True(roulette.rouletteButtonObject.activeSelf && roulette.FirstRouletTimeobj.activeSelf);
+		roulette.SendMessage("TouchStart");
+		Assert.True(roulette.FirstRouletTimerWindow.openFlag);
+		Assert.False(RouletteManager.FirstRouletTimer);
+		Assert.False(roulette.loginWindow.openFlag);
+
+		RouletteManager.RouletteTimer = 0;
+		Engine.Step();
+		Assert.Equal("ラスト1回", roulette.rouletteButtonLabel.text);
+		RouletteManager.RouletteBonusCount = 3;
+		Engine.Step();
+		Assert.Equal(new[] { "roulette_icon", "あと3回" }, new[] { roulette.rouletteButtonSprite.spriteName, roulette.rouletteButtonLabel.text });
+		CageManager.tutorialFlag = true;
+		Engine.Step();
+		Assert.False(roulette.rouletteButtonObject.activeSelf);
+	}
+
+	[Fact]
+	public void Change3DFlipsTheBoard()
+	{
+		Scene.Start();
+		RouletteManager roulette = Roulette(5);
+		Engine.Step();
+		roulette.SendMessage("Change3D");
+		Assert.Equal(Vector3.zero.ToString(), roulette.board.transform.eulerAngles.ToString());
+		Assert.Equal(220f, roulette.finger.transform.localPosition.y);
+		roulette.SendMessage("Change3D");
+		Assert.Equal(new Vector3(66, 0, 0).ToString(), roulette.board.transform.eulerAngles.ToString());
+		Assert.Equal(-62f, roulette.catIconSprite.transform.parent.localPosition.y);
+	}
+}
