@@ -82,12 +82,7 @@ static class Program
 		}
 		Console.WriteLine("Tap: " + shop.birdItemList[0].nameLabel.text);
 		shop.birdItemList[0].SendMessage("OnClick");
-		// Reopening the shop runs its Init again, which refreshes the rows.
-		shop.SendMessage("Init");
-		Console.WriteLine(buyWindow.buySuccessLabel.text + " (coins: " + SaveData.instance.data.coinNum + ")");
-		foreach (BirdItem item in shop.birdItemList)
-		{
-			Console.WriteLine("  " + item.nameLabel.text + "  owned " + item.numLabel.text + (item.maxFlag ? "  full" : string.Empty));
-		}
+		Engine.Step();
+		Console.WriteLine((buyWindow.buySuccessWindow.openFlag ? buyWindow.buySuccessLabel.text : "Not bought") + " (coins: " + SaveData.instance.data.coinNum + ", " + shop.birdItemList[0].nameLabel.text + " owned: " + SaveData.instance.oRMAccess.GetCatTypeNum(shop.birdItemList[0].catType).Count + ")");
 	}
 }

@@ -45,7 +45,11 @@ public class MainManager : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
-		SaveData.instance = SaveData.Load();
+		// Read once per run; later scenes keep the save in memory.
+		if (SaveData.instance == null)
+		{
+			SaveData.instance = SaveData.Load();
+		}
 	}
 
 	public void PlaySound(SoundType type)

@@ -10,6 +10,7 @@ public class CoreTests
 		SaveData.instance.data.coinNum = 123;
 		SaveData.instance.stageStarsData.difficult.Add(2);
 		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.Cat, 3, 1, 0, true);
+		SaveData.instance = null;
 		Scene.Add<MainManager>();
 		Assert.Equal(123, SaveData.instance.data.coinNum);
 		Assert.Equal(new[] { 2 }, SaveData.instance.stageStarsData.difficult);

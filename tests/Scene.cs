@@ -38,6 +38,7 @@ static class Scene
 		typeof(RouletteManager).GetField("UnityAdsOK", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		Heart.BuyHeartAnimeFlag = false;
 		AndroidBackButtonCustom.noBackKeyFlag = false;
+		SaveData.instance = null;
 		MainManager main = Add<MainManager>(null, "MainManager");
 		main.gameObject.AddComponent<AudioSource>();
 		main.catAtlasList = Add<CatAtlasList>(null, "CatAtlasList");

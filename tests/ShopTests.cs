@@ -119,7 +119,7 @@ public class ShopTests
 		Assert.True(buy.buySuccessWindow.openFlag);
 		Assert.False(buy.window.openFlag);
 		Assert.Equal(new[] { 41, 4, 2, 1, 0, 1, 200, 500, 300 }, GameServer.received[0].Properties().Select(property => (int)property.Value));
-		Scene.Add<MainManager>();
+		SaveData.instance = SaveData.Load();
 		Assert.Equal(300, SaveData.instance.data.coinNum);
 		Assert.Equal(1, Cats(2));
 	}
