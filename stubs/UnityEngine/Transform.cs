@@ -71,10 +71,26 @@ namespace UnityEngine
 			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
 		}
 
+		// Under parents that are not turned, world angles are the local ones as they were given.
 		public Vector3 eulerAngles
 		{
-			get { return parent == null ? localEulerAngles : rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
+			get { return parentTurned ? rotation.eulerAngles : localEulerAngles; }
+			set
+			{
+				if (parentTurned)
+				{
+					rotation = Quaternion.Euler(value);
+				}
+				else
+				{
+					localEulerAngles = value;
+				}
+			}
+		}
+
+		private bool parentTurned
+		{
+			get { return parent != null && (parent.parentTurned || parent.localEuler.x != 0f || parent.localEuler.y != 0f || parent.localEuler.z != 0f); }
 		}
 
 		private Vector3 lossyScale
