@@ -22,7 +22,11 @@ namespace UnityEngine
 			List<MonoBehaviour> running = new List<MonoBehaviour>();
 			foreach (GameObject go in objects.ToArray())
 			{
-				AwakeTree(go);
+				// A root's walk reaches its children, so each object is walked once.
+				if (go.transform.parent == null)
+				{
+					AwakeTree(go);
+				}
 				foreach (Component component in go.components)
 				{
 					if (component is MonoBehaviour behaviour && go.activeInHierarchy)
