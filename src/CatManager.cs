@@ -23,6 +23,12 @@ public class CatManager : MonoBehaviour
 
 	private Vector3 defaultScale = Vector3.one;
 
+	// The scale the cat has in the scene is its default one.
+	private void Awake()
+	{
+		defaultScale = transform.localScale;
+	}
+
 	public static string GetImageName(int no, int frame)
 	{
 		return "cat_" + no + "_" + frame;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A furniture piece of the cage, drawn from the user's item of its kind set in cage 1.
+/// A furniture piece of the cage, drawn from the user's item of its kind set in cage 1,
+/// or from the visited cage's items in visit mode.
 /// </summary>
 public class FurnitureManager : MonoBehaviour
 {
@@ -23,6 +24,14 @@ public class FurnitureManager : MonoBehaviour
 
 	public void Init()
 	{
+		// A visited cage shows the host's piece and keeps no row of the visitor's save.
+		if (VisitManager.VisitMode)
+		{
+			item = null;
+			VisitManager.Item itemInfo = VisitManager.GetItemInfo(categoryType);
+			itemNo = (itemInfo != null) ? itemInfo.id : (-1);
+			return;
+		}
 		item = SaveData.instance.oRMAccess.GetDataItemOne(categoryType, ORMAccess.UseFlagType.Cage1);
 		itemNo = (item != null) ? item.item_id : (-1);
 	}

@@ -89,8 +89,15 @@ public class CageTests
 		Scene.Start();
 		VisitManager.VisitMode = true;
 		VisitManager.itemList.Add(new VisitManager.Item { category = ORMAccess.CategoryType.Food, id = 4 });
+		VisitManager.itemList.Add(new VisitManager.Item { category = ORMAccess.CategoryType.Bowl, id = 3 });
 		BowlManager bowl = Bowl(Cage());
 		Engine.Step();
+		Assert.Equal("bowl_3", bowl.itemSprite.spriteName);
+		Tbl_User_Item own = SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Bowl, ORMAccess.UseFlagType.Cage1);
+		float ownX = own.pos_x;
+		bowl.transform.localPosition = new Vector3(ownX + 10f, 20f, 0f);
+		Engine.Step();
+		Assert.Equal(ownX, own.pos_x);
 		bowl.SendMessage("TouchEventDown");
 		bowl.SendMessage("TouchEventDown");
 		Assert.Equal("food_4_1", bowl.foodSprite.spriteName);

@@ -222,7 +222,9 @@ public class BonusRouletteTests
 		target.frameSprite = Scene.Add<UISprite>(target.gameObject);
 		target.frameSprite.depth = 10;
 		roulette.finger = Scene.Add<UISprite>(go, "Finger");
-		roulette.catIconSprite = Scene.Add<CatManager>(Scene.Child(go, "CatParent"));
+		GameObject cat = Scene.Child(Scene.Child(go, "CatParent"), "Cat");
+		cat.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
+		roulette.catIconSprite = cat.AddComponent<CatManager>();
 		roulette.catIconSprite.sprite = Scene.Add<UISprite>(roulette.catIconSprite.gameObject);
 		roulette.tweetButton = Scene.Add<NormalTweetButton>(go);
 		roulette.getItemWindow = Scene.Window("GetItem");
@@ -286,6 +288,7 @@ public class BonusRouletteTests
 		Engine.Run(8f);
 		Assert.False(roulette.rouletteFlag);
 		Assert.Equal(CatManager.MotionType.Sleep, roulette.catIconSprite.motionType);
+		Assert.Equal(new Vector3(0.6f, 0.6f, 1f), roulette.catIconSprite.transform.localScale);
 		float share = 1f - roulette.board.transform.localEulerAngles.z / 360f;
 		Assert.Equal((int)(share * 4), roulette.targetNo);
 		RouletteManager.Category prize = roulette.categoryList[roulette.targetNo];
