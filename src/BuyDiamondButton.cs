@@ -86,11 +86,6 @@ public class BuyDiamondButton : MonoBehaviour
 		buyDiamondWindow.Open(itemType);
 	}
 
-	public static int GetItemPossession(ItemType type)
-	{
-		return ItemPossession(type);
-	}
-
 	public static int GetPriceButton(ItemType type)
 	{
 		return itemList[(int)type].price;
@@ -100,7 +95,7 @@ public class BuyDiamondButton : MonoBehaviour
 	/// The save's counter for the item; a one-use kind shares its kind's counter, and every
 	/// capacity upgrade counts the current capacity.
 	/// </summary>
-	public static ref int ItemPossession(ItemType type)
+	public static ref int GetItemPossession(ItemType type)
 	{
 		switch (type)
 		{

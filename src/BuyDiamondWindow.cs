@@ -76,7 +76,7 @@ public class BuyDiamondWindow : MonoBehaviour
 			count = SaveData.instance.data.diamondPoint += num;
 			break;
 		case Category.Item01:
-			count = BuyDiamondButton.ItemPossession((BuyDiamondButton.ItemType)id) += num;
+			count = BuyDiamondButton.GetItemPossession((BuyDiamondButton.ItemType)id) += num;
 			break;
 		default:
 			for (int i = 0; i < num; i++)
