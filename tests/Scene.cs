@@ -78,26 +78,22 @@ static class Scene
 	// A field the scene sets in the inspector, private ones too.
 	public static void Set(object target, string field, object value)
 	{
-		for (Type type = target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (info != null)
-			{
-				info.SetValue(target, value);
-				return;
-			}
-		}
-		throw new ArgumentException(field);
+		Field(target, field).SetValue(target, value);
 	}
 
 	public static T Get<T>(object target, string field)
+	{
+		return (T)Field(target, field).GetValue(target);
+	}
+
+	private static FieldInfo Field(object target, string field)
 	{
 		for (Type type = target.GetType(); type != null; type = type.BaseType)
 		{
 			FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 			if (info != null)
 			{
-				return (T)info.GetValue(target);
+				return info;
 			}
 		}
 		throw new ArgumentException(field);
