@@ -28,12 +28,13 @@ public class BackgroundLoader : MonoBehaviour
 
 	public void Set()
 	{
-		// Before loading the next asset, the previous one and the texture built from it are
-		// released, so repeated Set calls do not pile up textures.
+		// Before loading the next asset, the previous one, the texture built from it and its
+		// material copy are released, so repeated Set calls do not pile up textures or materials.
 		if (bytes != null)
 		{
 			Resources.UnloadAsset(bytes);
 			Object.DestroyImmediate(gameObject.GetComponent<Renderer>().sharedMaterial.mainTexture);
+			Object.DestroyImmediate(gameObject.GetComponent<Renderer>().sharedMaterial);
 		}
 		bytes = Resources.Load(bgName + bgNo, typeof(TextAsset)) as TextAsset;
 		if (bytes != null)

@@ -240,7 +240,7 @@ public class StageIcon : MonoBehaviour
 			if (catFlag) {
 				// ロード画像
 				BuyDiamondWindow.SetSpriteName (sprite, BuyDiamondWindow.Category.Cat, catNo, false);
-				sprite.transform.localPosition += Vector3.forward * 100.0f;
+				sprite.transform.localPosition = new Vector3 (sprite.transform.localPosition.x, sprite.transform.localPosition.y, 100.0f);
 				// Width is 0.85 of the height. For example, a height of 120 gives 102 by 120.
 				sprite.SetDimensions ((int)(sprite.height * 0.85f), sprite.height);
 			} else if (stageIndex == 25 || stageIndex == 50 || (stageIndex > 50 && (((stageIndex - 50) % 25) == 0))) {
@@ -332,7 +332,7 @@ public class StageIcon : MonoBehaviour
 			if (catFlag) {
 				// ロード画像
 				BuyDiamondWindow.SetSpriteName (sprite, BuyDiamondWindow.Category.Cat, catNo, false);
-				sprite.transform.localPosition += Vector3.forward * 100.0f;
+				sprite.transform.localPosition = new Vector3 (sprite.transform.localPosition.x, sprite.transform.localPosition.y, 100.0f);
 				sprite.SetDimensions (sprite.height, sprite.height);
 			}
 		}
@@ -420,7 +420,7 @@ public class StageIcon : MonoBehaviour
 		int stageSum = WorldManager.GetStageStarsCount ();
 
 		starTotal = 0;
-		if (stageIndex - 1 < stageSum) {
+		if (stageIndex - 1 >= 0 && stageIndex - 1 < stageSum) {
 			starTotal = clearStars [stageIndex - 1];
 		}
 

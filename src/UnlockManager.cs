@@ -61,6 +61,8 @@ public class UnlockManager : MonoBehaviour
 		}
 
 
+		unlockItemName.text	= unlockItemItemName;
+
 		this.unlockPowerText.text	= unlockPowerText;
 		this.unlockPowerText.maxLineCount	= maxLine;
 		this.unlockPowerText.width	= 395;

@@ -75,6 +75,9 @@ public class StageMapTests
 		Assert.False(icon.num1.gameObject.activeSelf || icon.star1.gameObject.activeSelf);
 		icon.SendMessage("OnClick");
 		Assert.False(StageSelectManager.ReadyActive);
+		icon.stageIndex = 0;
+		icon.Init();
+		Assert.Equal(0, icon.starTotal);
 	}
 
 	[Fact]
@@ -274,7 +277,7 @@ public class StageMapTests
 		Assert.Equal(1, SaveData.instance.data.crossPoint);
 		Assert.Equal(BlockManager.Type.CrossRelease, StageSelectManager.ItemDefaultUseNo);
 		Assert.True(unlock.unlockWindow.openFlag);
-		Assert.Equal(new[] { "block_14_1", "アイテム解放", "縦と横の列を消す", "1" }, new[] { unlock.unlockItemSprite.spriteName, unlock.unlockTitleText.text, unlock.unlockPowerText.text, unlock.unlockPowerText.maxLineCount.ToString() });
+		Assert.Equal(new[] { "block_14_1", "十字削除", "アイテム解放", "縦と横の列を消す", "1" }, new[] { unlock.unlockItemSprite.spriteName, unlock.unlockItemName.text, unlock.unlockTitleText.text, unlock.unlockPowerText.text, unlock.unlockPowerText.maxLineCount.ToString() });
 		Assert.Equal(1, SaveData.Load().data.crossPoint);
 		Global.country = "US";
 		WorldManager.SetStageNumber(17);
