@@ -49,7 +49,7 @@ public class BirdShop : MonoBehaviour
 					Vector3 localPosition = birdItemBase.transform.localPosition;
 					// Rows stack downward 110 units each from the template position. The third
 					// row, for example, sits 220 below it.
-					localPosition.y += -110f * (float)birdItemList.Count;
+					localPosition.y += itemDistanceY * birdItemList.Count;
 					birdItem.transform.localPosition = localPosition;
 					birdItem.pricetype = mstCatAll[i].price_type;
 					birdItem.price = mstCatAll[i].price;
@@ -83,7 +83,7 @@ public class BirdShop : MonoBehaviour
 						birdItem2.transform.parent = birdItemBase.transform.parent;
 						birdItem2.transform.localScale = Vector3.one;
 						Vector3 localPosition2 = birdItemBase.transform.localPosition;
-						localPosition2.y += -110f * (float)birdItemList.Count;
+						localPosition2.y += itemDistanceY * birdItemList.Count;
 						birdItem2.transform.localPosition = localPosition2;
 						birdItem2.pricetype = mstCatAll[i].price_type;
 						birdItem2.price = mstCatAll[i].price;
@@ -125,7 +125,7 @@ public class BirdShop : MonoBehaviour
 				birdItem3.transform.parent = birdItemBase.transform.parent;
 				birdItem3.transform.localScale = Vector3.one;
 				Vector3 localPosition3 = birdItemBase.transform.localPosition;
-				localPosition3.y += -110f * (float)birdItemList.Count;
+				localPosition3.y += itemDistanceY * birdItemList.Count;
 				birdItem3.transform.localPosition = localPosition3;
 				birdItem3.pricetype = mstCatAll[i].price_type;
 				birdItem3.price = mstCatAll[i].price;
@@ -169,7 +169,7 @@ public class BirdShop : MonoBehaviour
 		// capacity 1 maps to item type 33, capacity 2 to 34, and so on.
 		if (12 > SaveData.instance.data.catTypecapacityCurrent)
 		{
-			button.itemType = (BuyDiamondButton.ItemType)(33 + SaveData.instance.data.catTypecapacityCurrent - 1);
+			button.itemType = BuyDiamondButton.ItemType.CatTypeCapacity2 + SaveData.instance.data.catTypecapacityCurrent - 1;
 			button.OpenBuyWindow();
 		}
 		else

@@ -258,7 +258,7 @@ public class Heart : MonoBehaviour
 	/// </summary>
 	private void BuyHeartAnime()
 	{
-		int num = BuyDiamondButton.itemList[1].addNum;
+		int num = BuyDiamondButton.itemList[(int)BuyDiamondButton.ItemType.Life].addNum;
 		Heart.HeartAnimeNum = num;
 		for (int i = 0; i < num; i++)
 		{

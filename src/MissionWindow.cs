@@ -150,7 +150,7 @@ public class MissionWindow : MonoBehaviour
 	{
 		this.timer += Time.deltaTime;
 		// After 2 s the open flag is cleared; timer starts at load, not at Open.
-		if (this.window.openFlag && this.timer >= 2f)
+		if (this.window.openFlag && this.timer >= closeTime)
 		{
 			this.window.openFlag = false;
 		}

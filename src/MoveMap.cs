@@ -28,7 +28,7 @@ public class MoveMap : MonoBehaviour
 			moveMapButton.transform.parent = this.moveMapButton.transform.parent;
 			moveMapButton.transform.localScale = this.moveMapButton.transform.localScale;
 			moveMapButton.transform.localEulerAngles = this.moveMapButton.transform.localEulerAngles;
-			moveMapButton.transform.localPosition = this.moveMapButton.transform.localPosition + Vector3.down * (float)(limitStageNo - 1 - i) * 90f;
+			moveMapButton.transform.localPosition = this.moveMapButton.transform.localPosition + Vector3.down * (limitStageNo - 1 - i) * DiffY;
 			int num = 0;
 			int num2 = 0;
 			// Map i covers stages stageNum*i through stageNum*i+stageNum-1. It counts 3-star
@@ -85,7 +85,7 @@ public class MoveMap : MonoBehaviour
 			if (flag || this.disp)
 			{
 				this.touchDisp = true;
-				this.touchDispTimer = 1f;
+				this.touchDispTimer = TouchDispTime;
 			}
 			if (this.touchDispTimer > 0f)
 			{

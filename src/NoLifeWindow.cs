@@ -102,17 +102,17 @@ public class NoLifeWindow : MonoBehaviour
 	{
 		get
 		{
-			return PlayerPrefs.GetInt("NoLifeFlagKey", 0) == 1;
+			return PlayerPrefs.GetInt(NoLifeFlagKey, 0) == 1;
 		}
 		set
 		{
 			if (value)
 			{
-				PlayerPrefs.SetInt("NoLifeFlagKey", 1);
+				PlayerPrefs.SetInt(NoLifeFlagKey, 1);
 			}
 			else
 			{
-				PlayerPrefs.SetInt("NoLifeFlagKey", 0);
+				PlayerPrefs.SetInt(NoLifeFlagKey, 0);
 			}
 		}
 	}

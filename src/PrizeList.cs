@@ -28,7 +28,7 @@ public class PrizeList : MonoBehaviour
 				prize.transform.localScale = this.prize.transform.localScale;
 				prize.transform.localEulerAngles = this.prize.transform.localEulerAngles;
 				this.pos = this.prize.transform.localPosition;
-				this.pos.x += 70f * (float)this.prizeList.Count;
+				this.pos.x += DistanceX * this.prizeList.Count;
 				prize.transform.localPosition = this.pos;
 				prize.roulette_list = WheelGame.GameInformationList[idx].roulette_list[i];
 				this.prizeList.Add(prize);
