@@ -16,7 +16,7 @@ public class BedManager : FurnitureManager
 	{
 		// While a cat sleeps in the bed, the sound repeats about once per second; the timer keeps
 		// running only during that time.
-		if (!(stationaryMove == null) && !(stationaryMove.cageManager == null) && stationaryMove.cageManager.CheckBedSleepCat())
+		if (stationaryMove != null && stationaryMove.cageManager != null && stationaryMove.cageManager.CheckBedSleepCat())
 		{
 			if (sePlayTime > 1f)
 			{

@@ -63,13 +63,11 @@ public class BirdShop : MonoBehaviour
 					birdItem.priceLabel.text = "x" + mstCatAll[i].price;
 					birdItem.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
 					birdItem.numLabel.text = count.ToString();
-					UISprite uISprite = birdItem.buyButton;
 					// A type is full once the owned count reaches the current capacity. The button
 					// frame, the plus marker and maxFlag all follow that test.
-					string spriteName = ((count < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 					birdItem.plusObj.SetActive(count >= SaveData.instance.data.catTypecapacityCurrent);
 					birdItem.maxFlag = count >= SaveData.instance.data.catTypecapacityCurrent;
-					uISprite.spriteName = spriteName;
+					birdItem.buyButton.spriteName = ((count < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 					birdItemList.Add(birdItem);
 					continue;
 				}
@@ -97,10 +95,8 @@ public class BirdShop : MonoBehaviour
 						birdItem2.priceLabel.text = "x" + mstCatAll[i].price;
 						birdItem2.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
 						birdItem2.numLabel.text = count2.ToString();
-						UISprite uISprite2 = birdItem2.buyButton;
-						string spriteName2 = ((count2 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 						birdItem2.plusObj.SetActive(count2 >= SaveData.instance.data.catTypecapacityCurrent);
-						uISprite2.spriteName = spriteName2;
+						birdItem2.buyButton.spriteName = ((count2 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 						birdItem2.maxFlag = count2 >= SaveData.instance.data.catTypecapacityCurrent;
 						birdItemList.Add(birdItem2);
 						break;
@@ -139,10 +135,8 @@ public class BirdShop : MonoBehaviour
 				birdItem3.priceLabel.text = "x" + mstCatAll[i].price;
 				birdItem3.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
 				birdItem3.numLabel.text = count3.ToString();
-				UISprite uISprite3 = birdItem3.buyButton;
-				string spriteName3 = ((count3 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 				birdItem3.plusObj.SetActive(count3 >= SaveData.instance.data.catTypecapacityCurrent);
-				uISprite3.spriteName = spriteName3;
+				birdItem3.buyButton.spriteName = ((count3 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 				birdItem3.maxFlag = count3 >= SaveData.instance.data.catTypecapacityCurrent;
 				birdItemList.Add(birdItem3);
 			}
@@ -155,10 +149,8 @@ public class BirdShop : MonoBehaviour
 			int count4 = SaveData.instance.oRMAccess.GetCatTypeNum(birdItemList[k].catType).Count;
 			birdItemList[k].catNum = count4;
 			birdItemList[k].numLabel.text = count4.ToString();
-			UISprite buyButton = birdItemList[k].buyButton;
-			string spriteName4 = ((count4 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 			birdItemList[k].plusObj.SetActive(count4 >= SaveData.instance.data.catTypecapacityCurrent);
-			buyButton.spriteName = spriteName4;
+			birdItemList[k].buyButton.spriteName = ((count4 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
 			birdItemList[k].maxFlag = count4 >= SaveData.instance.data.catTypecapacityCurrent;
 		}
 	}

@@ -52,7 +52,7 @@ public class CoinShop : MonoBehaviour
 			// of placed items.
 			if (coinInfoList[i] == null) { continue; }
 
-			clone = Instantiate(CoinShopItemBase) as DiamondShopItem;
+			clone = Instantiate(CoinShopItemBase);
 			clone.transform.parent = CoinShopItemBase.transform.parent;
 			clone.transform.localScale = CoinShopItemBase.transform.localScale;
 			clone.transform.localEulerAngles = CoinShopItemBase.transform.localEulerAngles;

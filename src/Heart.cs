@@ -213,8 +213,7 @@ public class Heart : MonoBehaviour
 		{
 			if (value)
 			{
-				bool flag = Application.loadedLevelName == "Cage" || Application.loadedLevelName == "StageSelect000";
-				if (flag)
+				if (Application.loadedLevelName == "Cage" || Application.loadedLevelName == "StageSelect000")
 				{
 					Heart.buyHeartAnimeFlag = true;
 				}
@@ -231,7 +230,7 @@ public class Heart : MonoBehaviour
 		Heart.HeartAnimeNum = 0;
 		for (int i = 0; i < this.buyHeartList.Count; i++)
 		{
-			if (!(this.buyHeartList[i] == null))
+			if (this.buyHeartList[i] != null)
 			{
 				this.buyHeartList[i].gameObject.SetActive(false);
 			}
@@ -264,11 +263,11 @@ public class Heart : MonoBehaviour
 		{
 			if (this.buyHeartList.Count > i)
 			{
-				if (!(this.buyHeartList[i] == null))
+				if (this.buyHeartList[i] != null)
 				{
 					this.buyHeartList[i].gameObject.SetActive(true);
 					this.pos = this.heartBase.transform.localPosition;
-					this.pos.y -= (float)this.heartBase.height * (float)(i + 1);
+					this.pos.y -= this.heartBase.height * (i + 1);
 					this.buyHeartList[i].gameObject.transform.localPosition = this.pos;
 					iTween.MoveTo(this.buyHeartList[i].gameObject, iTween.Hash(new object[]
 					{
@@ -279,7 +278,7 @@ public class Heart : MonoBehaviour
 						"time",
 						0.5f,
 						"delay",
-						(float)i * 0.2f,
+						i * 0.2f,
 						"easetype",
 						iTween.EaseType.easeInCirc,
 						"oncomplete",

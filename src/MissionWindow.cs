@@ -28,10 +28,9 @@ public class MissionWindow : MonoBehaviour
 				return;
 			}
 		}
-		int stageNumber2 = WorldManager.GetStageNumber();
 		for (int j = 0; j < this.TutorialDifficultStageList.Count; j++)
 		{
-			if (this.TutorialDifficultStageList[j] == stageNumber2 && this.TutorialDifficultStageList[j] > SaveData.instance.stageStarsData.difficult.Count)
+			if (this.TutorialDifficultStageList[j] == stageNumber && this.TutorialDifficultStageList[j] > SaveData.instance.stageStarsData.difficult.Count)
 			{
 				return;
 			}

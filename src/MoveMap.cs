@@ -81,8 +81,7 @@ public class MoveMap : MonoBehaviour
 		if (this.init)
 		{
 			// Any camera movement, or an open menu, keeps the touch hint up for another second.
-			bool flag = this.bgCameraPrevPos.y != this.bgCamera.transform.localPosition.y;
-			if (flag || this.disp)
+			if (this.bgCameraPrevPos.y != this.bgCamera.transform.localPosition.y || this.disp)
 			{
 				this.touchDisp = true;
 				this.touchDispTimer = TouchDispTime;
@@ -123,7 +122,7 @@ public class MoveMap : MonoBehaviour
 	{
 		this.move = true;
 		// Each map is 800 units tall: map 3 targets y 1600.
-		this.goalPosY = (float)(mapNum - 1) * 800f;
+		this.goalPosY = (mapNum - 1) * 800f;
 		this.DispChange(false);
 	}
 

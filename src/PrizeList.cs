@@ -20,7 +20,7 @@ public class PrizeList : MonoBehaviour
 		this.prizeList.Clear();
 		for (int i = 0; i < WheelGame.GameInformationList[idx].roulette_list.Count; i++)
 		{
-			if (!(WheelGame.GameInformationList[idx].roulette_list[i] == null) && WheelGame.GameInformationList[idx].roulette_list[i].piece_id > 0)
+			if (WheelGame.GameInformationList[idx].roulette_list[i] != null && WheelGame.GameInformationList[idx].roulette_list[i].piece_id > 0)
 			{
 				prize = UnityEngine.Object.Instantiate<Prize>(this.prize);
 				prize.transform.name = "Prize" + (i + 1);

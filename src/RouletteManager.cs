@@ -321,7 +321,7 @@ public class RouletteManager : MonoBehaviour {
 		// Prizes in the Furniture to FurnitureParts range are granted only by the call with true
 		// from EndFinish. All others are granted only by the call with false from EnterItem, so
 		// each spin grants once.
-		var flag = (int)categoryList[targetNo].category >= (int)BuyDiamondWindow.Category.Furniture && (int)categoryList[targetNo].category <= (int)BuyDiamondWindow.Category.FurnitureParts;
+		var flag = categoryList[targetNo].category >= BuyDiamondWindow.Category.Furniture && categoryList[targetNo].category <= BuyDiamondWindow.Category.FurnitureParts;
 		if(sceneLoadFlag != flag)
 		{
 			return;
@@ -395,7 +395,7 @@ public class RouletteManager : MonoBehaviour {
 			{
 				if(categoryList[i] == null) continue;
 				
-				obj = Instantiate(targetBase) as RouletteTarget;
+				obj = Instantiate(targetBase);
 				obj.transform.parent = targetBase.transform.parent;
 				obj.transform.localPosition = targetBase.transform.localPosition;
 				obj.transform.localScale = targetBase.transform.localScale;
@@ -513,7 +513,7 @@ public class RouletteManager : MonoBehaviour {
 			{
 				if(categoryList[i] == null) continue;
 				
-				obj = Instantiate(targetBase) as RouletteTarget;
+				obj = Instantiate(targetBase);
 				obj.transform.parent = targetBase.transform.parent;
 				obj.transform.localPosition = targetBase.transform.localPosition;
 				obj.transform.localScale = targetBase.transform.localScale;

@@ -200,7 +200,7 @@ public class StageIcon : MonoBehaviour
 				// condition_patterns1 instead and does not end it, so a later entry can replace
 				// its values.
 				for (int idx = 0, max = SaveData.instance.mst_catList.Count; idx < max; idx++) {
-					if ((object)SaveData.instance.mst_catList [idx] == null) {
+					if (SaveData.instance.mst_catList [idx] == null) {
 						continue;
 					}
 					if (SaveData.instance.mst_catList [idx].stage_no == stageIndex) {
@@ -208,7 +208,7 @@ public class StageIcon : MonoBehaviour
 						catNo = SaveData.instance.mst_catList [idx].image_id;
 						descriptionTextId = SaveData.instance.mst_catList [idx].description;
 						for (int i = 0; i < SaveData.instance.tbl_user_catList.Count; i++) {
-							if ((object)SaveData.instance.tbl_user_catList [i] == null) {
+							if (SaveData.instance.tbl_user_catList [i] == null) {
 								continue;
 							}
 							if (SaveData.instance.tbl_user_catList [i].item_id == SaveData.instance.mst_catList [idx].image_id) {
@@ -305,7 +305,7 @@ public class StageIcon : MonoBehaviour
 			if(MainManager.instance.catFlag){
 				catNo = 1;
 				for (int idx = 0, max = SaveData.instance.mst_catList.Count; idx < max; idx++) {
-					if ((object)SaveData.instance.mst_catList [idx] == null) {
+					if (SaveData.instance.mst_catList [idx] == null) {
 						continue;
 					}
 					// Difficult-mode cats store their stage as 2000 plus the index. Example:
@@ -315,7 +315,7 @@ public class StageIcon : MonoBehaviour
 						catNo = SaveData.instance.mst_catList [idx].image_id;
 						descriptionTextId = SaveData.instance.mst_catList [idx].description;
 						for (int i = 0; i < SaveData.instance.tbl_user_catList.Count; i++) {
-							if ((object)SaveData.instance.tbl_user_catList [i] == null) {
+							if (SaveData.instance.tbl_user_catList [i] == null) {
 								continue;
 							}
 							if (SaveData.instance.tbl_user_catList [i].item_id == SaveData.instance.mst_catList [idx].image_id) {
