@@ -77,28 +77,28 @@ public class BirdShop : MonoBehaviour
 				{
 					if (mstCatAll[i].stage_no != -8 && mstCatAll[i].id == catTypeList[j].item_id)
 					{
-						BirdItem birdItem2 = Object.Instantiate(birdItemBase);
-						birdItem2.transform.parent = birdItemBase.transform.parent;
-						birdItem2.transform.localScale = Vector3.one;
-						Vector3 localPosition2 = birdItemBase.transform.localPosition;
-						localPosition2.y += itemDistanceY * birdItemList.Count;
-						birdItem2.transform.localPosition = localPosition2;
-						birdItem2.pricetype = mstCatAll[i].price_type;
-						birdItem2.price = mstCatAll[i].price;
-						birdItem2.catType = mstCatAll[i].id;
-						int count2 = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
-						birdItem2.catNum = count2;
-						birdItem2.detail = LocalizationCustom.Get(mstCatAll[i].detail);
-						birdItem2.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
-						birdItem2.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
-						birdItem2.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
-						birdItem2.priceLabel.text = "x" + mstCatAll[i].price;
-						birdItem2.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
-						birdItem2.numLabel.text = count2.ToString();
-						birdItem2.plusObj.SetActive(count2 >= SaveData.instance.data.catTypecapacityCurrent);
-						birdItem2.buyButton.spriteName = ((count2 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
-						birdItem2.maxFlag = count2 >= SaveData.instance.data.catTypecapacityCurrent;
-						birdItemList.Add(birdItem2);
+						BirdItem birdItem = Object.Instantiate(birdItemBase);
+						birdItem.transform.parent = birdItemBase.transform.parent;
+						birdItem.transform.localScale = Vector3.one;
+						Vector3 localPosition = birdItemBase.transform.localPosition;
+						localPosition.y += itemDistanceY * birdItemList.Count;
+						birdItem.transform.localPosition = localPosition;
+						birdItem.pricetype = mstCatAll[i].price_type;
+						birdItem.price = mstCatAll[i].price;
+						birdItem.catType = mstCatAll[i].id;
+						int count = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
+						birdItem.catNum = count;
+						birdItem.detail = LocalizationCustom.Get(mstCatAll[i].detail);
+						birdItem.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
+						birdItem.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
+						birdItem.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
+						birdItem.priceLabel.text = "x" + mstCatAll[i].price;
+						birdItem.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
+						birdItem.numLabel.text = count.ToString();
+						birdItem.plusObj.SetActive(count >= SaveData.instance.data.catTypecapacityCurrent);
+						birdItem.buyButton.spriteName = ((count < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+						birdItem.maxFlag = count >= SaveData.instance.data.catTypecapacityCurrent;
+						birdItemList.Add(birdItem);
 						break;
 					}
 				}
@@ -117,28 +117,28 @@ public class BirdShop : MonoBehaviour
 				{
 					continue;
 				}
-				BirdItem birdItem3 = Object.Instantiate(birdItemBase);
-				birdItem3.transform.parent = birdItemBase.transform.parent;
-				birdItem3.transform.localScale = Vector3.one;
-				Vector3 localPosition3 = birdItemBase.transform.localPosition;
-				localPosition3.y += itemDistanceY * birdItemList.Count;
-				birdItem3.transform.localPosition = localPosition3;
-				birdItem3.pricetype = mstCatAll[i].price_type;
-				birdItem3.price = mstCatAll[i].price;
-				birdItem3.catType = mstCatAll[i].id;
-				int count3 = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
-				birdItem3.catNum = count3;
-				birdItem3.detail = LocalizationCustom.Get(mstCatAll[i].detail);
-				birdItem3.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
-				birdItem3.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
-				birdItem3.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
-				birdItem3.priceLabel.text = "x" + mstCatAll[i].price;
-				birdItem3.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
-				birdItem3.numLabel.text = count3.ToString();
-				birdItem3.plusObj.SetActive(count3 >= SaveData.instance.data.catTypecapacityCurrent);
-				birdItem3.buyButton.spriteName = ((count3 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
-				birdItem3.maxFlag = count3 >= SaveData.instance.data.catTypecapacityCurrent;
-				birdItemList.Add(birdItem3);
+				BirdItem starCatItem = Object.Instantiate(birdItemBase);
+				starCatItem.transform.parent = birdItemBase.transform.parent;
+				starCatItem.transform.localScale = Vector3.one;
+				Vector3 starCatPosition = birdItemBase.transform.localPosition;
+				starCatPosition.y += itemDistanceY * birdItemList.Count;
+				starCatItem.transform.localPosition = starCatPosition;
+				starCatItem.pricetype = mstCatAll[i].price_type;
+				starCatItem.price = mstCatAll[i].price;
+				starCatItem.catType = mstCatAll[i].id;
+				int starCatCount = SaveData.instance.oRMAccess.GetCatTypeNum(mstCatAll[i].id).Count;
+				starCatItem.catNum = starCatCount;
+				starCatItem.detail = LocalizationCustom.Get(mstCatAll[i].detail);
+				starCatItem.nameLabel.text = LocalizationCustom.Get("Hamster" + mstCatAll[i].id);
+				starCatItem.charaSprite.atlas = MainManager.instance.catAtlasList.GetAtlas(mstCatAll[i].id);
+				starCatItem.charaSprite.spriteName = CatManager.GetImageName(mstCatAll[i].id, 1);
+				starCatItem.priceLabel.text = "x" + mstCatAll[i].price;
+				starCatItem.pricetypeSprite.spriteName = ((mstCatAll[i].price_type != 0) ? "diamond" : "coin");
+				starCatItem.numLabel.text = starCatCount.ToString();
+				starCatItem.plusObj.SetActive(starCatCount >= SaveData.instance.data.catTypecapacityCurrent);
+				starCatItem.buyButton.spriteName = ((starCatCount < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+				starCatItem.maxFlag = starCatCount >= SaveData.instance.data.catTypecapacityCurrent;
+				birdItemList.Add(starCatItem);
 			}
 			// The template stays hidden afterwards; it is only shown while it is being cloned.
 			birdItemBase.gameObject.SetActive(false);
@@ -146,12 +146,12 @@ public class BirdShop : MonoBehaviour
 		}
 		for (int k = 0; k < birdItemList.Count; k++)
 		{
-			int count4 = SaveData.instance.oRMAccess.GetCatTypeNum(birdItemList[k].catType).Count;
-			birdItemList[k].catNum = count4;
-			birdItemList[k].numLabel.text = count4.ToString();
-			birdItemList[k].plusObj.SetActive(count4 >= SaveData.instance.data.catTypecapacityCurrent);
-			birdItemList[k].buyButton.spriteName = ((count4 < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
-			birdItemList[k].maxFlag = count4 >= SaveData.instance.data.catTypecapacityCurrent;
+			int count = SaveData.instance.oRMAccess.GetCatTypeNum(birdItemList[k].catType).Count;
+			birdItemList[k].catNum = count;
+			birdItemList[k].numLabel.text = count.ToString();
+			birdItemList[k].plusObj.SetActive(count >= SaveData.instance.data.catTypecapacityCurrent);
+			birdItemList[k].buyButton.spriteName = ((count < SaveData.instance.data.catTypecapacityCurrent) ? "frame_1_5" : "frame_1_6");
+			birdItemList[k].maxFlag = count >= SaveData.instance.data.catTypecapacityCurrent;
 		}
 	}
 

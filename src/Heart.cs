@@ -92,21 +92,21 @@ public class Heart : MonoBehaviour
 		{
 			this.animeFilter.SetActive(true);
 		}
-		int num = SaveData.instance.data.chancePoint - 1;
-		if (num < 0)
+		int index = SaveData.instance.data.chancePoint - 1;
+		if (index < 0)
 		{
-			num = 0;
+			index = 0;
 		}
-		else if (num >= this.heartList.Count)
+		else if (index >= this.heartList.Count)
 		{
-			num = this.heartList.Count - 1;
+			index = this.heartList.Count - 1;
 		}
-		this.moveHeart = UnityEngine.Object.Instantiate<UISprite>(this.heartList[num]);
-		this.moveHeart.transform.parent = this.heartList[num].transform.parent;
-		this.moveHeart.transform.localScale = this.heartList[num].transform.localScale;
-		this.moveHeart.transform.localRotation = this.heartList[num].transform.localRotation;
-		this.moveHeart.transform.localPosition = this.heartList[num].transform.localPosition;
-		this.moveHeart.name = "heart_" + (num + 1) + "_copy";
+		this.moveHeart = UnityEngine.Object.Instantiate<UISprite>(this.heartList[index]);
+		this.moveHeart.transform.parent = this.heartList[index].transform.parent;
+		this.moveHeart.transform.localScale = this.heartList[index].transform.localScale;
+		this.moveHeart.transform.localRotation = this.heartList[index].transform.localRotation;
+		this.moveHeart.transform.localPosition = this.heartList[index].transform.localPosition;
+		this.moveHeart.name = "heart_" + (index + 1) + "_copy";
 		this.moveHeart.gameObject.SetActive(true);
 		// A free spend swaps the copy's sprite and keeps the original visible; a paid spend hides
 		// the original by setting its alpha to 0.
@@ -116,7 +116,7 @@ public class Heart : MonoBehaviour
 		}
 		else
 		{
-			this.heartList[num].alpha = 0f;
+			this.heartList[index].alpha = 0f;
 		}
 		this.pos = this.moveHeart.transform.localPosition;
 		// z of -500 keeps the particles in front of the UI; the loop particle is parented so that
@@ -257,9 +257,9 @@ public class Heart : MonoBehaviour
 	/// </summary>
 	private void BuyHeartAnime()
 	{
-		int num = BuyDiamondButton.itemList[(int)BuyDiamondButton.ItemType.Life].addNum;
-		Heart.HeartAnimeNum = num;
-		for (int i = 0; i < num; i++)
+		int addNum = BuyDiamondButton.itemList[(int)BuyDiamondButton.ItemType.Life].addNum;
+		Heart.HeartAnimeNum = addNum;
+		for (int i = 0; i < addNum; i++)
 		{
 			if (this.buyHeartList.Count > i)
 			{

@@ -97,12 +97,12 @@ public class MissionWindow : MonoBehaviour
 			}
 			this.window.text += LocalizationCustom.Get("667", LocalizationCustom.LocalizeType.Normal);
 		}
-		int num = 0;
+		int colorRestTotal = 0;
 		for (int k = 0; k < this.stageModeManager.colorRestTotals.Count; k++)
 		{
-			num += this.stageModeManager.colorRestTotals[k];
+			colorRestTotal += this.stageModeManager.colorRestTotals[k];
 		}
-		if (num > 0)
+		if (colorRestTotal > 0)
 		{
 			if (!string.IsNullOrEmpty(this.window.text))
 			{

@@ -20,32 +20,32 @@ public class MoveMap : MonoBehaviour
 	public void Create(int limitStageNo, int stageNum, int stageTotal)
 	{
 		this.moveMapButton.moveMap = this;
-		MoveMapButton moveMapButton = null;
+		MoveMapButton button = null;
 		List<int> stageStars = WorldManager.GetStageStars();
 		for (int i = 0; i < limitStageNo; i++)
 		{
-			moveMapButton = UnityEngine.Object.Instantiate<MoveMapButton>(this.moveMapButton);
-			moveMapButton.transform.parent = this.moveMapButton.transform.parent;
-			moveMapButton.transform.localScale = this.moveMapButton.transform.localScale;
-			moveMapButton.transform.localEulerAngles = this.moveMapButton.transform.localEulerAngles;
-			moveMapButton.transform.localPosition = this.moveMapButton.transform.localPosition + Vector3.down * (limitStageNo - 1 - i) * DiffY;
-			int num = 0;
-			int num2 = 0;
+			button = UnityEngine.Object.Instantiate<MoveMapButton>(this.moveMapButton);
+			button.transform.parent = this.moveMapButton.transform.parent;
+			button.transform.localScale = this.moveMapButton.transform.localScale;
+			button.transform.localEulerAngles = this.moveMapButton.transform.localEulerAngles;
+			button.transform.localPosition = this.moveMapButton.transform.localPosition + Vector3.down * (limitStageNo - 1 - i) * DiffY;
+			int threeStarNum = 0;
+			int stageCount = 0;
 			// Map i covers stages stageNum*i through stageNum*i+stageNum-1. It counts 3-star
 			// stages and stages that exist, up to stageTotal.
 			for (int j = 0; j < stageNum; j++)
 			{
-				int num3 = stageNum * i + j;
-				if (stageStars.Count > num3 && stageStars[num3] == 3)
+				int stageIndex = stageNum * i + j;
+				if (stageStars.Count > stageIndex && stageStars[stageIndex] == 3)
 				{
-					num++;
+					threeStarNum++;
 				}
-				if (stageTotal >= num3 + 1)
+				if (stageTotal >= stageIndex + 1)
 				{
-					num2++;
+					stageCount++;
 				}
 			}
-			moveMapButton.Create(i + 1, num2, num);
+			button.Create(i + 1, stageCount, threeStarNum);
 		}
 		this.moveMapButton.gameObject.SetActive(false);
 	}

@@ -12,10 +12,10 @@ public class PossessionItem : MonoBehaviour
 	private void Start()
 	{
 		// itemType's integer value is used as the index into itemList.
-		int num = (int)this.itemType;
-		this.itemSprite.spriteName = BuyDiamondButton.itemList[num].itemSpriteName;
+		int index = (int)this.itemType;
+		this.itemSprite.spriteName = BuyDiamondButton.itemList[index].itemSpriteName;
 		this.possessionLabel.text = "x" + BuyDiamondButton.GetItemPossession(this.itemType);
-		base.gameObject.name = BuyDiamondButton.itemList[num].itemSpriteName;
+		base.gameObject.name = BuyDiamondButton.itemList[index].itemSpriteName;
 	}
 
 	private void Update()

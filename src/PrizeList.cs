@@ -16,22 +16,22 @@ public class PrizeList : MonoBehaviour
 			return;
 		}
 		int idx = (int)this.gameMode;
-		Prize prize = null;
+		Prize clone = null;
 		this.prizeList.Clear();
 		for (int i = 0; i < WheelGame.GameInformationList[idx].roulette_list.Count; i++)
 		{
 			if (WheelGame.GameInformationList[idx].roulette_list[i] != null && WheelGame.GameInformationList[idx].roulette_list[i].piece_id > 0)
 			{
-				prize = UnityEngine.Object.Instantiate<Prize>(this.prize);
-				prize.transform.name = "Prize" + (i + 1);
-				prize.transform.parent = this.prize.transform.parent;
-				prize.transform.localScale = this.prize.transform.localScale;
-				prize.transform.localEulerAngles = this.prize.transform.localEulerAngles;
+				clone = UnityEngine.Object.Instantiate<Prize>(this.prize);
+				clone.transform.name = "Prize" + (i + 1);
+				clone.transform.parent = this.prize.transform.parent;
+				clone.transform.localScale = this.prize.transform.localScale;
+				clone.transform.localEulerAngles = this.prize.transform.localEulerAngles;
 				this.pos = this.prize.transform.localPosition;
 				this.pos.x += DistanceX * this.prizeList.Count;
-				prize.transform.localPosition = this.pos;
-				prize.roulette_list = WheelGame.GameInformationList[idx].roulette_list[i];
-				this.prizeList.Add(prize);
+				clone.transform.localPosition = this.pos;
+				clone.roulette_list = WheelGame.GameInformationList[idx].roulette_list[i];
+				this.prizeList.Add(clone);
 			}
 		}
 		this.prize.gameObject.SetActive(false);
